@@ -82,11 +82,8 @@ public class StorageUnit{
 
 	public void Delete(){
 
-		// Non-persistent units ignore both Delete overloads and keep their values.
-		if(!_persistent){ return; }
-
 		foreach(KeyValuePair<string, string> pair in _variables){
-			PlayerPrefs.DeleteKey(GetSaveKey(pair.Key));
+			if(_persistent){ PlayerPrefs.DeleteKey(GetSaveKey(pair.Key)); }
 		}
 
 		_variables = new Dictionary<string, string>();
@@ -94,9 +91,9 @@ public class StorageUnit{
 
 	public void Delete(string pID){
 
-		if(!Has(pID) || !_persistent){ return; }
+		if(!Has(pID)){ return; }
 
-		PlayerPrefs.DeleteKey(GetSaveKey(pID));
+		if(_persistent){ PlayerPrefs.DeleteKey(GetSaveKey(pID)); }
 		_variables.Remove(pID);
 	}
 

@@ -18,8 +18,9 @@ public class StorageUnitTests {
 		Assert.False(unit.GetBool("s"));
 		Assert.Equal("", unit.GetString("x"));
 		unit.Delete("n");
+		Assert.False(unit.Has("n"));
 		unit.Delete();
-		Assert.Equal(3, unit.GetInt("n"));
+		Assert.Empty(unit.GetAll());
 	}
 
 	[Fact]
