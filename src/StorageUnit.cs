@@ -82,8 +82,10 @@ public class StorageUnit{
 
 	public void Delete(){
 
-		foreach(KeyValuePair<string, string> pair in _variables){
-			if(_persistent){ PlayerPrefs.DeleteKey(GetSaveKey(pair.Key)); }
+		if(_persistent){
+			foreach(KeyValuePair<string, string> pair in _variables){
+				PlayerPrefs.DeleteKey(GetSaveKey(pair.Key));
+			}
 		}
 
 		_variables = new Dictionary<string, string>();
